@@ -1,16 +1,14 @@
 using System;
 using ProDataIPC;
 using System.Runtime.CompilerServices;
-using Brimeto.SCS900.Data.ProstoErrors;
 using System.Security;
 
 namespace Brimeto.SCS900.Data.ProData
 {
-    public static class P3EngVcAPI
+    public static partial class P3EngVcAPI
     {
         #region General APIs
 
-        private static ProServiceModel serviceModel = ProServiceModel.CreateOperationalClient(false);
         #region Road APIs
         //This function is used to get the length value from horizontal alignment for one station.        
         public static int TM_StationToLengthHal(double station, int segment, int ihal, ref double length)

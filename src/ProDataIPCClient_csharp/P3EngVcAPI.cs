@@ -1,8 +1,4 @@
 using System;
-using Brimeto.Notelib.Net;
-using Brimeto.Notelib.Net.MessageBus;
-using Brimeto.Notelib.Net.Service;
-using Brimeto.Notelib.Net.IPC;
 
 namespace Brimeto.SCS900.Data.ProData
 {

@@ -1,5 +1,4 @@
 using System.Text;
-using Brimeto.Notelib.Net;
 using ProDataIPC;
 
 namespace Brimeto.SCS900.Data.ProData

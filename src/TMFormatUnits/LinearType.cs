@@ -1,0 +1,10 @@
+namespace TMFormatUnits
+{
+    /// <summary>   The linear units of a design. </summary>
+    public enum LinearType
+    {
+        Meters,
+        InternationalFeet,
+        USSurveyFeet
+    }
+}
