@@ -62,5 +62,21 @@ namespace ProData.Tests
         {
             return ProService.Program.Answer(answer.OutputToServer(), returnValue);
         }
+
+        public static void AddInts(IPCCommand answer, params int[] values)
+        {
+            foreach (int value in values)
+            {
+                answer.AddInt(value);
+            }
+        }
+
+        public static void AddDoubles(IPCCommand answer, params double[] values)
+        {
+            foreach (double value in values)
+            {
+                answer.AddDouble(value);
+            }
+        }
     }
 }
