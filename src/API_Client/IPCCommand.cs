@@ -23,7 +23,6 @@ namespace ProDataIPC
             Int,
             Double,
             Bool,
-            Sbyte,
             String,
             ByteArray,
             IntArray,
@@ -64,11 +63,6 @@ namespace ProDataIPC
         }
 
         public void AddBool(bool value)
-        {
-            m_parameters.Add(value);
-        }
-
-        public void AddSbyte(sbyte value)
         {
             m_parameters.Add(value);
         }
@@ -141,11 +135,6 @@ namespace ProDataIPC
         public bool GetBool(int index)
         {
             return (bool)m_parameters[index];
-        }
-
-        public sbyte GetSbyte(int index)
-        {
-            return (sbyte)m_parameters[index];
         }
 
         public string GetString(int index)
@@ -272,10 +261,6 @@ namespace ProDataIPC
                     writer.Write((byte)ParameterType.Bool);
                     writer.Write(value);
                     break;
-                case sbyte value:
-                    writer.Write((byte)ParameterType.Sbyte);
-                    writer.Write(value);
-                    break;
                 case string value:
                     writer.Write((byte)ParameterType.String);
                     writer.Write(value);
@@ -336,8 +321,6 @@ namespace ProDataIPC
                     return reader.ReadDouble();
                 case ParameterType.Bool:
                     return reader.ReadBoolean();
-                case ParameterType.Sbyte:
-                    return reader.ReadSByte();
                 case ParameterType.String:
                     return reader.ReadString();
                 case ParameterType.ByteArray:

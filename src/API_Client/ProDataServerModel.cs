@@ -28,7 +28,9 @@ namespace ProDataIPC
                     writer.Write(byteStreamOut);
                     writer.Flush();
                     BinaryReader reader = new BinaryReader(pipe);
-                    return reader.ReadBytes(reader.ReadInt32());
+                    int length = reader.ReadInt32();
+                    byte[] answer = reader.ReadBytes(length);
+                    return answer.Length == length ? answer : null;
                 }
             }
             catch (Exception e) when (e is IOException || e is TimeoutException)

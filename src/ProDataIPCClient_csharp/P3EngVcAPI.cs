@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace Brimeto.SCS900.Data.ProData
 {
@@ -276,11 +277,13 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddInt(rec);
             cmd.AddInt(cp);
             cmd.AddInt(curve_type);
-            cmd.AddInt((int)attr);
+            cmd.AddDoubleArray(new double[0]);
 
             serviceModel.ExchangeCommand(ref cmd);
 
             curve_type = cmd.GetInt(2);
+            double[] values = cmd.GetDoubleArray(3);
+            Marshal.Copy(values, 0, attr, values.Length);
 
             return cmd.GetReturnIntData();
         }

@@ -27,6 +27,20 @@ namespace ProData.Tests
         }
 
         [Fact]
+        public void Init_AfterProServiceWentDown_ConnectsAgainWhenItIsBack()
+        {
+            ProServiceSession.WithProService(request => ProService.Program.Answer(request, 1), () => P3EngVcAPI.Init());
+            Assert.Throws<CommunicationException>(() => P3EngVcAPI.Init());
+            List<int> commands = new List<int>();
+            ProServiceSession.WithProService(request =>
+            {
+                commands.Add(BitConverter.ToInt32(request, 0));
+                return ProService.Program.Answer(request, 1);
+            }, () => P3EngVcAPI.Init());
+            Assert.Equal(new[] { (int)IPCCommand.Command.Initialize }, commands);
+        }
+
+        [Fact]
         public void Init_WithNoProServiceRunning_ThrowsCommunicationException()
         {
             Assert.Throws<CommunicationException>(() => P3EngVcAPI.Init());

@@ -116,21 +116,21 @@ namespace ProData.Tests
         [Fact]
         public void TM_TmlGetString_SendsTheIndexAndTakesTheBuffer()
         {
-            sbyte buffer = -3;
+            byte[] buffer = new byte[3];
             int result = Call(request =>
             {
                 IPCCommand sent = Read(20, request);
                 Assert.Equal(9, sent.GetInt(0));
-                Assert.Equal(1, sent.GetInt(1));
-                Assert.Equal(-3, sent.GetSbyte(2));
+                Assert.Equal(3, sent.GetInt(1));
+                Assert.Equal(new byte[3], sent.GetByteArray(2));
                 IPCCommand answer = new IPCCommand(20);
                 answer.AddInt(9);
-                answer.AddInt(1);
-                answer.AddSbyte(-7);
+                answer.AddInt(3);
+                answer.AddByteArray(new byte[] { 120, 121, 0 });
                 return Reply(answer, 1);
-            }, () => P3EngVcAPI.TM_TmlGetString(9, 1, ref buffer));
+            }, () => P3EngVcAPI.TM_TmlGetString(9, 3, buffer));
             Assert.Equal(1, result);
-            Assert.Equal(-7, buffer);
+            Assert.Equal(new byte[] { 120, 121, 0 }, buffer);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Runtime.InteropServices;
 using Brimeto.SCS900.Data.ProData;
 using ProDataIPC;
 using Xunit;
@@ -26,6 +27,29 @@ namespace ProData.Tests
             }, () => P3EngVcAPI.TM_PlineGetCurveCp(4, 2, ref curveType, attr));
             Assert.Equal(1, result);
             Assert.Equal(3, curveType);
+            Assert.Equal(new[] { 1.5, 2.5 }, attr);
+        }
+
+        [Fact]
+        public void TM_PlineGetCurveCp_WithABufferPointer_FillsTheBufferWithTheCurve()
+        {
+            int curveType = 0;
+            double[] attr = new double[2];
+            GCHandle buffer = GCHandle.Alloc(attr, GCHandleType.Pinned);
+            try
+            {
+                Call(request =>
+                {
+                    IPCCommand answer = new IPCCommand((int)IPC_COMMANDS.IPC_PLINEGETCURVECP);
+                    AddInts(answer, 4, 2, 3);
+                    answer.AddDoubleArray(new[] { 1.5, 2.5 });
+                    return Reply(answer, 1);
+                }, () => P3EngVcAPI.TM_PlineGetCurveCp(4, 2, ref curveType, buffer.AddrOfPinnedObject()));
+            }
+            finally
+            {
+                buffer.Free();
+            }
             Assert.Equal(new[] { 1.5, 2.5 }, attr);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using Proda = Brimeto.SCS900.Data.ProData;
 using ProDataIPC;
 
@@ -34,7 +35,7 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddInt(finish);
             cmd.AddInt(subgrade);
             cmd.AddInt(nwarn);
-            cmd.AddInt((int)warn);
+            cmd.AddIntArray(new int[0]);
             serviceModel.ExchangeCommand(ref cmd);
             x = cmd.GetDouble(5);
             y = cmd.GetDouble(6);
@@ -52,6 +53,8 @@ namespace Brimeto.SCS900.Data.ProData
             finish = cmd.GetInt(18);
             subgrade = cmd.GetInt(19);
             nwarn = cmd.GetInt(20);
+            int[] warnings = cmd.GetIntArray(21);
+            Marshal.Copy(warnings, 0, warn, warnings.Length);
 
             return cmd.GetReturnIntData();
         }

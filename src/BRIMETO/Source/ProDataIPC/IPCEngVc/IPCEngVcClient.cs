@@ -19,8 +19,14 @@ namespace Brimeto.SCS900.Data.ProData
 
         public static void Destroy()
         {
-            serviceModel.Exit();
-            serviceModel = null;
+            try
+            {
+                serviceModel.Exit();
+            }
+            finally
+            {
+                serviceModel = null;
+            }
         }
 
         public static int IndexOfBytes(byte[] bytes, byte value)
@@ -273,14 +279,14 @@ namespace Brimeto.SCS900.Data.ProData
             return command.GetReturnIntData();
         }
 
-        public static int TM_TmlGetString(int index, int bufLen, ref sbyte buffer)
+        public static int TM_TmlGetString(int index, int bufLen, byte[] buffer)
         {
             IPCCommand command = new IPCCommand(20);
             command.AddInt(index);
             command.AddInt(bufLen);
-            command.AddSbyte(buffer);
+            command.AddByteArray(buffer);
             serviceModel.ExchangeCommand(ref command);
-            buffer = command.GetSbyte(2);
+            Array.Copy(command.GetByteArray(2), buffer, buffer.Length);
             return command.GetReturnIntData();
         }
     }
