@@ -1,13 +1,4 @@
 using System;
-using Microsoft.Win32;
-
-using System.Runtime.Serialization.Formatters.Binary;
-
-using System.ServiceModel;
-using System.ServiceModel.Channels;
-using System.ServiceModel.Security;
-using System.Diagnostics.SymbolStore;
-using System.Linq;
 
 namespace ProDataIPC
 {
@@ -56,7 +47,7 @@ namespace ProDataIPC
             // try to send the message
             byte[] byteArray = MessageToNCCEX(ipcCommand.OutputToServer(), -1);
             // check if ProService (or the projhost process holding the channel to us) has gone down
-            if (byteArray == null || byteArray.Count() == 0)
+            if (byteArray == null || byteArray.Length == 0)
             {
                 CheckCommunicationStatus();
                 // Throw an exception and make sure the API handles it.
