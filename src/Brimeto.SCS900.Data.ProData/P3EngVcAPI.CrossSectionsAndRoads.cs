@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Proda = Brimeto.SCS900.Data.ProData;
 using ProDataIPC;
 
 namespace Brimeto.SCS900.Data.ProData
@@ -75,9 +74,9 @@ namespace Brimeto.SCS900.Data.ProData
         {
             var cmd = new IPCCommand((int)DataConnectDotnetCommands.TM_NumberXsections);
 
-            cmd.AddInt((int)nXsects);
+            cmd.AddInt(nXsects);
             serviceModel.ExchangeCommand(ref cmd);
-            nXsects = (int)cmd.GetInt(0);
+            nXsects = cmd.GetInt(0);
             return cmd.GetReturnIntData();
         }
 
@@ -87,7 +86,7 @@ namespace Brimeto.SCS900.Data.ProData
 
             cmd.AddInt(ihal);
             cmd.AddInt(iroad);
-            cmd.AddInt((int)no_memory);
+            cmd.AddInt(no_memory);
             serviceModel.ExchangeCommand(ref cmd);
             no_memory = cmd.GetInt(2);
             return cmd.GetReturnIntData();
@@ -129,7 +128,7 @@ namespace Brimeto.SCS900.Data.ProData
         {
             var cmd = new IPCCommand((int)DataConnectDotnetCommands.TM_InitXsection);
 
-            cmd.AddInt((int)xsection);
+            cmd.AddInt(xsection);
             serviceModel.ExchangeCommand(ref cmd);
             xsection = cmd.GetInt(0);
 
@@ -165,7 +164,7 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddInt(iRoadway);
             cmd.AddInt(segment);
             cmd.AddDouble(station_road);
-            cmd.AddInt((int)segment_road);
+            cmd.AddInt(segment_road);
 
             serviceModel.ExchangeCommand(ref cmd);
             station_road = cmd.GetDouble(4);
@@ -199,10 +198,8 @@ namespace Brimeto.SCS900.Data.ProData
 
             serviceModel.ExchangeCommand(ref cmd);
 
-            byte[] tmpName = cmd.GetByteArray(1);
-            Array.Copy(tmpName, name, name.Length);
-            byte[] tmpDesc = cmd.GetByteArray(2);
-            Array.Copy(tmpDesc, desc, desc.Length);
+            Array.Copy(cmd.GetByteArray(1), name, name.Length);
+            Array.Copy(cmd.GetByteArray(2), desc, desc.Length);
             iHal = cmd.GetInt(3);
             nroads = cmd.GetInt(4);
             nxsections = cmd.GetInt(5);
@@ -219,14 +216,12 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddByteArray(desc);
             cmd.AddInt(iHalMain);
             cmd.AddInt(iRoad);
-            cmd.AddInt((int)saved);
+            cmd.AddInt(saved);
 
             serviceModel.ExchangeCommand(ref cmd);
 
-            byte[] tmpName = cmd.GetByteArray(0);
-            Array.Copy(tmpName, name, name.Length);
-            byte[] tmpDesc = cmd.GetByteArray(1);
-            Array.Copy(tmpDesc, desc, desc.Length);
+            Array.Copy(cmd.GetByteArray(0), name, name.Length);
+            Array.Copy(cmd.GetByteArray(1), desc, desc.Length);
             iRoad = cmd.GetInt(3);
             saved = cmd.GetInt(4);
 
@@ -244,10 +239,8 @@ namespace Brimeto.SCS900.Data.ProData
 
             serviceModel.ExchangeCommand(ref cmd);
 
-            byte[] tmpName = cmd.GetByteArray(2);
-            Array.Copy(tmpName, name, name.Length);
-            byte[] tmpDesc = cmd.GetByteArray(3);
-            Array.Copy(tmpDesc, desc, desc.Length);
+            Array.Copy(cmd.GetByteArray(2), name, name.Length);
+            Array.Copy(cmd.GetByteArray(3), desc, desc.Length);
 
             return cmd.GetReturnIntData();
         }
@@ -272,8 +265,7 @@ namespace Brimeto.SCS900.Data.ProData
             nSupers = cmd.GetInt(4);
             nFinish = cmd.GetInt(5);
             nSubgrade = cmd.GetInt(6);
-            byte[] tmptName = cmd.GetByteArray(7);
-            Array.Copy(tmptName, name, name.Length);
+            Array.Copy(cmd.GetByteArray(7), name, name.Length);
 
             return cmd.GetReturnIntData();
         }
@@ -287,12 +279,11 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddInt(iHal);
             cmd.AddInt(iVal);
             cmd.AddByteArray(name);
-            cmd.AddInt((int)iRoadway);
+            cmd.AddInt(iRoadway);
 
             serviceModel.ExchangeCommand(ref cmd);
 
-            byte[] tmpName = cmd.GetByteArray(4);
-            Array.Copy(tmpName, name, name.Length);
+            Array.Copy(cmd.GetByteArray(4), name, name.Length);
             iRoadway = cmd.GetInt(5);
 
             return cmd.GetReturnIntData();

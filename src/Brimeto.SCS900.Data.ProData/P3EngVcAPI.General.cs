@@ -1,7 +1,5 @@
 using System;
 using ProDataIPC;
-using System.Runtime.CompilerServices;
-using System.Security;
 
 namespace Brimeto.SCS900.Data.ProData
 {
@@ -64,10 +62,7 @@ namespace Brimeto.SCS900.Data.ProData
             serviceModel.ExchangeCommand(ref ipccommand);
             valRec = ipccommand.GetInt(1);
             noffsets = ipccommand.GetInt(2);
-            byte[] a = ipccommand.GetByteArray(3);
-            byte[] b = strName;
-            int length = strName.Length;
-            Array.Copy(a, b, length);
+            Array.Copy(ipccommand.GetByteArray(3), strName, strName.Length);
             return ipccommand.GetReturnIntData();
         }
 
@@ -85,11 +80,8 @@ namespace Brimeto.SCS900.Data.ProData
             ipccommand.AddByteArray(name);
             ipccommand.AddInt(iVal);
             ipccommand.AddInt(no_memory);
-            bool flag = serviceModel.ExchangeCommand(ref ipccommand);
-            byte[] a = ipccommand.GetByteArray(1);
-            byte[] b = name;
-            int length = name.Length;
-            Array.Copy(a, b, length);
+            serviceModel.ExchangeCommand(ref ipccommand);
+            Array.Copy(ipccommand.GetByteArray(1), name, name.Length);
             iVal = ipccommand.GetInt(2);
             no_memory = ipccommand.GetInt(3);            
             return ipccommand.GetReturnIntData();
@@ -102,7 +94,7 @@ namespace Brimeto.SCS900.Data.ProData
             ipccommand.AddInt(valRec);
             ipccommand.AddByteArray(name);
             ipccommand.AddInt(no_memory);
-            bool flag = serviceModel.ExchangeCommand(ref ipccommand);
+            serviceModel.ExchangeCommand(ref ipccommand);
             Array.Copy(ipccommand.GetByteArray(2), name, name.Length);
             no_memory = ipccommand.GetInt(3);            
             return ipccommand.GetReturnIntData();

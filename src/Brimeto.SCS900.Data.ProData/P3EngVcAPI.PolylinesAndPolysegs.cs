@@ -206,8 +206,7 @@ namespace Brimeto.SCS900.Data.ProData
             ipccommand.AddInt(maxsegs);
             ipccommand.AddInt(poly);
             serviceModel.ExchangeCommand(ref ipccommand);
-            int[] intArray = ipccommand.GetIntArray(0);
-            Array.Copy(intArray, num_segs, num_segs.Length);
+            Array.Copy(ipccommand.GetIntArray(0), num_segs, num_segs.Length);
             return ipccommand.GetReturnIntData();
         }
 

@@ -75,11 +75,10 @@ namespace Brimeto.SCS900.Data.ProData
 
         public static int TM_ReadProject(byte[] fname, ref int lockStatus)
         {
-            bool flag;
             IPCCommand command = new IPCCommand(3);
             command.AddByteArray(fname);
             command.AddInt(lockStatus);
-            flag = serviceModel.ExchangeCommand(ref command);
+            serviceModel.ExchangeCommand(ref command);
             Array.Copy(command.GetByteArray(0), fname, fname.Length);
             lockStatus = command.GetInt(1);
             return command.GetReturnIntData();
@@ -264,14 +263,13 @@ namespace Brimeto.SCS900.Data.ProData
 
         public static int TM_TmlGet4Dbl(int index, ref double val1, ref double val2, ref double val3, ref double val4)
         {
-            bool flag;
             IPCCommand command = new IPCCommand(19);
             command.AddInt(index);
             command.AddDouble(val1);
             command.AddDouble(val2);
             command.AddDouble(val3);
             command.AddDouble(val4);
-            flag = serviceModel.ExchangeCommand(ref command);
+            serviceModel.ExchangeCommand(ref command);
             val1 = command.GetDouble(1);
             val2 = command.GetDouble(2);
             val3 = command.GetDouble(3);

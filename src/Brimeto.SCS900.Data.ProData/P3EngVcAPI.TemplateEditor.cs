@@ -1,4 +1,3 @@
-using System.Text;
 using ProDataIPC;
 
 namespace Brimeto.SCS900.Data.ProData
