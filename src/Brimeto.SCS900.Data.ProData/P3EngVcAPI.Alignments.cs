@@ -6,7 +6,7 @@ namespace Brimeto.SCS900.Data.ProData
     {
         public static int TM_CopyPolyseg(int polysegIn, ref int polysegOut)
         {
-            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(0x3b);
+            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(59);
             command.AddInt(polysegIn);
             command.AddInt(polysegOut);
             serviceModel.ExchangeCommand(ref command);
@@ -16,22 +16,21 @@ namespace Brimeto.SCS900.Data.ProData
 
         public static int TM_EditHal(double staBeg, int iHal, int halRec, byte[] name, ref int no_memory)
         {
-            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(0x42);
+            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(66);
             command.AddDouble(staBeg);
             command.AddInt(iHal);
             command.AddInt(halRec);
             command.AddByteArray(name);
             command.AddInt(no_memory);
             serviceModel.ExchangeCommand(ref command);
-            byte[] byteArray = command.GetByteArray(3);
-            Array.Copy(byteArray, name, name.Length);
+            Array.Copy(command.GetByteArray(3), name, name.Length);
             no_memory = command.GetInt(4);
             return command.GetReturnIntData();
         }
 
         public static int TM_GetHal(int iHal, ref double staBeg, ref int noffsets, ref int nequations, ref int halRec, byte[] strName)
         {
-            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(0x40);
+            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(64);
             command.AddInt(iHal);
             command.AddDouble(staBeg);
             command.AddInt(noffsets);
@@ -43,19 +42,17 @@ namespace Brimeto.SCS900.Data.ProData
             noffsets = command.GetInt(2);
             nequations = command.GetInt(3);
             halRec = command.GetInt(4);
-            byte[] byteArray = command.GetByteArray(5);
-            Array.Copy(byteArray, strName, strName.Length);
+            Array.Copy(command.GetByteArray(5), strName, strName.Length);
             return command.GetReturnIntData();
         }
 
         public static int TM_GetHalIndex(byte[] name, ref int iHal)
         {
-            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(0x3f);
+            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(63);
             command.AddByteArray(name);
             command.AddInt(iHal);
             serviceModel.ExchangeCommand(ref command);
-            byte[] byteArray = command.GetByteArray(0);
-            Array.Copy(byteArray, name, name.Length);
+            Array.Copy(command.GetByteArray(0), name, name.Length);
             iHal = command.GetInt(1);
             return command.GetReturnIntData();
         }
@@ -92,7 +89,7 @@ namespace Brimeto.SCS900.Data.ProData
 
         public static int TM_GetPointPolyseg(int polyseg, int node, int bufLen, ref double x, ref double y, ref double z, ref int visible, ref int hatype, ref int dtype, ref int vatype, ref int index, ref int ptnum, byte[] description)
         {
-            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(0x3d);
+            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(61);
             command.AddInt(polyseg);
             command.AddInt(node);
             command.AddInt(bufLen);
@@ -116,14 +113,13 @@ namespace Brimeto.SCS900.Data.ProData
             vatype = command.GetInt(9);
             index = command.GetInt(10);
             ptnum = command.GetInt(11);
-            byte[] byteArray = command.GetByteArray(12);
-            Array.Copy(byteArray, description, description.Length);
+            Array.Copy(command.GetByteArray(12), description, description.Length);
             return command.GetReturnIntData();
         }
 
         public static int TM_InsertPointPolyseg(double x, double y, double z, int polyseg, int node_prev, int visible, int hatype, int dtype, int vatype, int index, int count, string description, ref int node, ref int no_memory)
         {
-            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(0x3e);
+            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(62);
             command.AddDouble(x);
             command.AddDouble(y);
             command.AddDouble(z);
@@ -146,7 +142,7 @@ namespace Brimeto.SCS900.Data.ProData
 
         public static int TM_LengthToStationHal(double length, int ihal, ref double station, ref int segment)
         {
-            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(0x43);
+            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(67);
             command.AddDouble(length);
             command.AddInt(ihal);
             command.AddDouble(station);
@@ -159,7 +155,7 @@ namespace Brimeto.SCS900.Data.ProData
 
         public static int TM_LocateStationOnPolyseg(int polyseg, double station, ref int node, ref P3EngVcAPIContants.tmPOINT3D xyzPt, ref double tParm, ref double fParm, ref double gParm)
         {
-            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(0x38);
+            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(56);
             command.AddInt(polyseg);
             command.AddDouble(station);
             command.AddInt(node);
@@ -182,7 +178,7 @@ namespace Brimeto.SCS900.Data.ProData
 
         public static int TM_PolysegHead(int polyseg, ref int node_beg, ref int node_end)
         {
-            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(0x39);
+            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(57);
             command.AddInt(polyseg);
             command.AddInt(node_beg);
             command.AddInt(node_end);
@@ -194,7 +190,7 @@ namespace Brimeto.SCS900.Data.ProData
 
         public static int TM_PolysegNode(int node, ref int segType, ref int lr, ref int visible, ref int breakpoint, ref int index, ref int ptnum, ref int node_prev, ref int node_next, ref double x, ref double y, ref double z, ref double station)
         {
-            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(0x3a);
+            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(58);
             command.AddInt(node);
             command.AddInt(segType);
             command.AddInt(lr);
@@ -226,7 +222,7 @@ namespace Brimeto.SCS900.Data.ProData
 
         public static int TM_SaveHal(double staBeg, int halRec, byte[] name, ref int iHal, ref int no_memory)
         {
-            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(0x41);
+            ProDataIPC.IPCCommand command = new ProDataIPC.IPCCommand(65);
             command.AddDouble(staBeg);
             command.AddInt(halRec);
             command.AddByteArray(name);
