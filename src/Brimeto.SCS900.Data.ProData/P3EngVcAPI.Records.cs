@@ -30,9 +30,7 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddInt(index);
             cmd.AddInt(int_val);
 
-            if (serviceModel.ExchangeCommand(ref cmd))
-            {
-            }
+            serviceModel.ExchangeCommand(ref cmd);
 
             return cmd.GetReturnIntData();
         }
@@ -44,9 +42,7 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddInt(index);
             cmd.AddDouble(dbl_val);
 
-            if (serviceModel.ExchangeCommand(ref cmd))
-            {
-            }
+            serviceModel.ExchangeCommand(ref cmd);
 
             return cmd.GetReturnIntData();
         }
@@ -61,9 +57,7 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddDouble(val3);
             cmd.AddDouble(val4);
 
-            if (serviceModel.ExchangeCommand(ref cmd))
-            {
-            }
+            serviceModel.ExchangeCommand(ref cmd);
 
             return cmd.GetReturnIntData();
         }
@@ -92,9 +86,7 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddDouble(y);
             cmd.AddDouble(z);
 
-            if (serviceModel.ExchangeCommand(ref cmd))
-            {
-            }
+            serviceModel.ExchangeCommand(ref cmd);
 
             return cmd.GetReturnIntData();
         }
@@ -125,9 +117,7 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddInt(maxPt);
             cmd.AddInt(maxAlphaPt);
 
-            if (serviceModel.ExchangeCommand(ref cmd))
-            {
-            }
+            serviceModel.ExchangeCommand(ref cmd);
 
             return cmd.GetReturnIntData();
         }
@@ -159,9 +149,7 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddDouble(area);
             cmd.AddDouble(volume);
 
-            if (serviceModel.ExchangeCommand(ref cmd))
-            {
-            }
+            serviceModel.ExchangeCommand(ref cmd);
 
             return cmd.GetReturnIntData();
         }
@@ -203,9 +191,7 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddInt(rec);
             cmd.AddInt(elem);
 
-            if (serviceModel.ExchangeCommand(ref cmd))
-            {
-            }
+            serviceModel.ExchangeCommand(ref cmd);
 
             return cmd.GetReturnIntData();
         }
@@ -231,9 +217,7 @@ namespace Brimeto.SCS900.Data.ProData
 
             cmd.AddInt(rec);
 
-            if (serviceModel.ExchangeCommand(ref cmd))
-            {
-            }
+            serviceModel.ExchangeCommand(ref cmd);
 
             return cmd.GetReturnIntData();
         }
@@ -247,9 +231,7 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddInt(curve_type);
             cmd.AddInt((int)attr);
 
-            if (serviceModel.ExchangeCommand(ref cmd))
-            {
-            }
+            serviceModel.ExchangeCommand(ref cmd);
 
             return cmd.GetReturnIntData();
         }
@@ -331,10 +313,7 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddInt(rec);
             cmd.AddInt(cp);
 
-            if (serviceModel.ExchangeCommand(ref cmd))
-            {
-
-            }
+            serviceModel.ExchangeCommand(ref cmd);
 
             return cmd.GetReturnIntData();
         }
@@ -348,10 +327,7 @@ namespace Brimeto.SCS900.Data.ProData
             cmd.AddInt(rec);
             cmd.AddInt(cp);
 
-            if (serviceModel.ExchangeCommand(ref cmd))
-            {
-
-            }
+            serviceModel.ExchangeCommand(ref cmd);
 
             return cmd.GetReturnIntData();
         }
