@@ -4,7 +4,7 @@ namespace Brimeto.Notelib
     public class NLLocation
     {
         /// <summary>   The coordinate value that stands for no value. </summary>
-        private const double InvalidCoordinate = -9.99e+27;
+        public const double InvalidCoordinate = -9.99e+27;
 
         public double x;
         public double y;

@@ -1,5 +1,6 @@
 namespace Brimeto.SCS900.Data.ProData
 {
+    using Brimeto.Notelib;
     using ProDataIPC;
     using System;
 
@@ -50,7 +51,7 @@ namespace Brimeto.SCS900.Data.ProData
                    {
                        X = pts[i].x,
                        Y = pts[i].y,
-                       Z = -9.99e+27
+                       Z = NLLocation.InvalidCoordinate
                    };
 
                 locations[i] = loc;

@@ -290,9 +290,9 @@ namespace Brimeto.SCS900.Data.ProData
 		public static int TMO_GetXSection(TMFormatUnits.LinearType linearType, int nHal, int pAlignmentPolySeg, double dTMStation, int iTMSegment, bool bHasTemplate, bool bGradeCheck, out double dStation, out NLLocation stationLoc, out double dPlanAzimuth, out ProDataIPC.PRO_XSECTION_POLYLINE[] xSectionLines, out List<ProDataIPC.PRO_XSECTION_SEGMENT[]> xSectionSegments)
 		{
 			bool bHasXSectionLines = false;
-			dStation = -9.99e+27;
+			dStation = NLLocation.InvalidCoordinate;
 			stationLoc = NLLocation.GetInvalidLoc();
-			dPlanAzimuth = -9.99e+27;
+			dPlanAzimuth = NLLocation.InvalidCoordinate;
 			xSectionLines = null;
 			xSectionSegments = new List<ProDataIPC.PRO_XSECTION_SEGMENT[]>();
 			IPCCommand cmd = new IPCCommand((int)COMMAND.TMO_GETXSECTION);
