@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ProData.Tests
 {
-    /// <summary>   Job 1: connect to and leave ProService. </summary>
+    /// <summary>   Connect to and leave ProService. </summary>
     public class ConnectionTests
     {
         [Fact]

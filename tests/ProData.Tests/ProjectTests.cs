@@ -5,7 +5,7 @@ using static ProData.Tests.ProServiceSession;
 
 namespace ProData.Tests
 {
-    /// <summary>   Job 2: project contexts and files. </summary>
+    /// <summary>   Project contexts and files. </summary>
     public class ProjectFileTests
     {
         [Fact]
@@ -29,7 +29,7 @@ namespace ProData.Tests
         }
     }
 
-    /// <summary>   Job 3: layers. </summary>
+    /// <summary>   Layers. </summary>
     public class LayerTests
     {
         [Fact]
@@ -53,7 +53,7 @@ namespace ProData.Tests
         }
     }
 
-    /// <summary>   Job 4: units and settings. </summary>
+    /// <summary>   Units and settings. </summary>
     public class UnitsTests
     {
         [Fact]
@@ -81,7 +81,7 @@ namespace ProData.Tests
         }
     }
 
-    /// <summary>   Job 5: project variables. </summary>
+    /// <summary>   Project variables. </summary>
     public class ProjectVariableTests
     {
         [Fact]
@@ -110,7 +110,7 @@ namespace ProData.Tests
         }
     }
 
-    /// <summary>   Job 6: TML values. </summary>
+    /// <summary>   TML values. </summary>
     public class TmlValueTests
     {
         [Fact]

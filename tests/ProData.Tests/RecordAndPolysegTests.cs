@@ -7,7 +7,7 @@ using static ProData.Tests.ProServiceSession;
 
 namespace ProData.Tests
 {
-    /// <summary>   Job 7: records and polylines. </summary>
+    /// <summary>   Records and polylines. </summary>
     public class RecordTests
     {
         [Fact]
@@ -67,7 +67,7 @@ namespace ProData.Tests
         }
     }
 
-    /// <summary>   Job 8: polysegs. </summary>
+    /// <summary>   Polysegs. </summary>
     public class PolysegTests
     {
         [Fact]
@@ -97,7 +97,7 @@ namespace ProData.Tests
         }
     }
 
-    /// <summary>   Job 9: polyseg editing and marshaling. </summary>
+    /// <summary>   Polyseg editing and marshaling. </summary>
     public class PolysegEditingTests
     {
         [Fact]

@@ -10,7 +10,7 @@ using static ProData.Tests.ProServiceSession;
 
 namespace ProData.Tests
 {
-    /// <summary>   Job 13: roads, roadways and surfaces. </summary>
+    /// <summary>   Roads, roadways and surfaces. </summary>
     public class RoadTests
     {
         [Fact]
@@ -40,7 +40,7 @@ namespace ProData.Tests
         }
     }
 
-    /// <summary>   Job 14: templates. </summary>
+    /// <summary>   Templates. </summary>
     public class TemplateTests
     {
         [Fact]
@@ -70,7 +70,7 @@ namespace ProData.Tests
         }
     }
 
-    /// <summary>   Job 15: road geometry for display. </summary>
+    /// <summary>   Road geometry for display. </summary>
     public class RoadDisplayTests
     {
         [Fact]

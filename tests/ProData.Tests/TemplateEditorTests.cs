@@ -6,7 +6,7 @@ using static ProData.Tests.ProServiceSession;
 
 namespace ProData.Tests
 {
-    /// <summary>   Job 16: template editor. </summary>
+    /// <summary>   Template editor. </summary>
     public class TemplateEditorTests
     {
         [Fact]
@@ -49,7 +49,7 @@ namespace ProData.Tests
         }
     }
 
-    /// <summary>   Job 17: byte buffers. </summary>
+    /// <summary>   Byte buffers. </summary>
     public class ByteBufferTests
     {
         [Fact]
